@@ -89,7 +89,6 @@ public class Bully : MonoBehaviour
             RaycastHit hitInfo;
             if (Physics.Raycast(transform.position, (player.transform.position - transform.position).normalized, out hitInfo, Mathf.Infinity, mask))
             {
-                _lastKnown = player.transform.position;
                 if (hitInfo.collider.gameObject == player)
                 {
                     agent.destination = player.transform.position;

@@ -141,7 +141,7 @@ public class Player : MonoBehaviour
     IEnumerator sneezeWaitTime()
     {
         yield return new WaitForSeconds(sneezeTimer);
-        sneezingAnim = true;
+        sneezingAnim = false;
         Destroy(particleEffect1);
         Destroy(particleEffect2);
         sneezeMeter = 3f;

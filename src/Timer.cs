@@ -18,15 +18,13 @@ public class Timer : MonoBehaviour
     void Update()
     {
         timeLeft -= Time.deltaTime;
-        // Shown value is 60 plus the truncated remainder, so with timeLeft 60 the display starts
-        // at 120 and falls to 0.
-        timerText.text = (60 + (int)timeLeft).ToString();
+        // Whole seconds left, rounded up, so the display starts at 60 and shows 0 at the end.
+        timerText.text = Mathf.CeilToInt(timeLeft).ToString();
 
         timerWheel.fillAmount -= (1 / totalTime) * Time.deltaTime;
 
-        // The scene changes when timeLeft reaches -60, 120 seconds after a start of 60; build
-        // index 2.
-        if (timeLeft <= -60f)
+        // The scene changes when timeLeft reaches 0, as the wheel empties; build index 2.
+        if (timeLeft <= 0f)
         {
             SceneManager.LoadScene(2);
         }
