@@ -128,7 +128,7 @@ public static class Game
             Sphere(particle, 1.5f, true);
         }
 
-        GameObject camera = Make("Camera", 0f, -8f);
+        GameObject camera = new GameObject("Camera");
         camera.transform.position = new Vector3(0f, 6f, -8f);
         camera.AddComponent<AudioSource>().clip = Clip("camera");
         camera.AddComponent<CameraController>().player = player;

@@ -134,7 +134,7 @@ namespace UnityEngine
 
 namespace UnityEngine.AI
 {
-    public enum NavMeshPathStatus { PathComplete, PathPartial, PathInvalid }
+    public enum NavMeshPathStatus { PathComplete }
 
     /// <summary>Walks straight toward its destination at its speed; with none it stays put.</summary>
     public class NavMeshAgent : Component
