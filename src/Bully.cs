@@ -22,6 +22,7 @@ public class Bully : MonoBehaviour
     private Vector3 destination = new Vector3(0, 0, -1f); 
     private int index = 0;
     private bool bullyAtTarget = false;
+    private bool waitingAtTarget = false;
     private bool _playerFound = false;
     private Vector3 _lastKnown;
     /// <summary>
@@ -34,7 +35,8 @@ public class Bully : MonoBehaviour
     {
         agent = GetComponent<NavMeshAgent>();
         Debug.Log(index);
-        agent.destination = bullyTargets[index].position;
+        destination = bullyTargets[index].position;
+        agent.destination = destination;
         // Disables collision between the player's collider and this bully's own collider.
         Physics.IgnoreCollision(player.GetComponent<Collider>(), GetComponent<Collider>());
     }
@@ -48,9 +50,12 @@ public class Bully : MonoBehaviour
         // distance.
         if (_tempDist != Mathf.Infinity && agent.pathStatus == NavMeshPathStatus.PathComplete && agent.remainingDistance == 0)
         {
-
-            StartCoroutine(WaitAtTarget());
-
+            // One wait per arrival; the flag clears when the next target is chosen.
+            if (!waitingAtTarget)
+            {
+                waitingAtTarget = true;
+                StartCoroutine(WaitAtTarget());
+            }
 
 
             if (bullyAtTarget)
@@ -72,6 +77,7 @@ public class Bully : MonoBehaviour
                 agent.destination = destination;
 
                 bullyAtTarget = false;
+                waitingAtTarget = false;
             }
         }
         else

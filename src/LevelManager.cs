@@ -40,10 +40,12 @@ public class LevelManager : MonoBehaviour
             {
                 if (Selected == 0)
                 {
+                    MainMenu[Selected].GetComponent<Button>().onClick.RemoveListener(StartGame);
                     MainMenu[Selected].GetComponent<Button>().onClick.AddListener(StartGame);
                 }
                 else if (Selected == 1)
                 {
+                    MainMenu[Selected].GetComponent<Button>().onClick.RemoveListener(QuitGame);
                     MainMenu[Selected].GetComponent<Button>().onClick.AddListener(QuitGame);
                 }
             }

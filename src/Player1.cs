@@ -86,8 +86,8 @@ public class Player1 : MonoBehaviour
         
         if (currentMode == SneezeModes.GoingToSneeze)
         {
-            // Speed halves once per press and is restored to playerSpeed only on a frame with
-            // neither button held, so repeated taps without a released frame keep halving it.
+            // Speed halves once per press and is restored to playerSpeed on a frame with neither
+            // button held or when the held meter starts the sneeze.
             if (Input.GetButtonDown("Fire1") || Input.GetButtonDown("Jump"))
             {
                 currentSpeed /= 2;
@@ -97,7 +97,7 @@ public class Player1 : MonoBehaviour
             {
                 // Holding the button fills the meter at sneezeMeterSpaceSpeed instead of the
                 // natural rate; reaching the limit resets it to 0 and starts the sneeze.
-                if (sneezeMeter >= sneezeMeterLimit) { currentMode = SneezeModes.IsSneezing; sneezeMeter = 0; }
+                if (sneezeMeter >= sneezeMeterLimit) { currentMode = SneezeModes.IsSneezing; sneezeMeter = 0; currentSpeed = playerSpeed; }
                 else { sneezeMeter += (sneezeMeterSpaceSpeed * Time.deltaTime); }
             }
             else

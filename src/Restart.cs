@@ -42,8 +42,9 @@ public class Restart : MonoBehaviour
         float v = Input.GetAxis("Vertical");
         if (Input.GetButtonDown("Fire1") || Input.GetButtonDown("Jump"))
         {
-            // Each press adds another RestartGame listener to the selected button; the button's
-            // own click then loads the scene.
+            // Each press sets one RestartGame listener on the selected button; the button's own
+            // click then loads the scene.
+            MainMenu[Selected].GetComponent<Button>().onClick.RemoveListener(RestartGame);
             MainMenu[Selected].GetComponent<Button>().onClick.AddListener(RestartGame);
         }
 

@@ -108,6 +108,23 @@ public class RoundTests : GameTest
     }
 
     [Fact]
+    public void J10_ChaserWaitsAgainAtEachLaterTarget()
+    {
+        Engine.Load(1);
+        Bully bully = Find<Bully>();
+        bully.bullyWaitTime = 1f;
+        NavMeshAgent agent = bully.GetComponent<NavMeshAgent>();
+        Game.Run(1.1f);
+        Vector3 target = agent.destination;
+        for (int frame = 0; frame < 300 && agent.remainingDistance > 0f && agent.destination == target; frame++)
+            Game.Run(0f);
+        Game.Run(0.9f);
+        Assert.Equal(target, agent.destination);
+        Game.Run(0.2f);
+        Assert.NotEqual(target, agent.destination);
+    }
+
+    [Fact]
     public void J11_TeacherTurnsAtBothEndsAndSeesThePlayerInItsTrigger()
     {
         Engine.Load(1);

@@ -68,6 +68,8 @@ public class ToolTests : GameTest
 
         Game.Hold(KeyCode.Space, 1f);
         Assert.Equal("0.00", player.sneezeMeterText.text);
+        // Reaching the limit while held ends the slowdown too.
+        Assert.Equal(1f, player.currentSpeed);
         Assert.Empty(UnityEngine.Object.FindObjectsOfType<Collider>());
         Game.Run(1.6f);
         Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<Collider>().Length);

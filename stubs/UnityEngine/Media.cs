@@ -83,6 +83,7 @@ namespace UnityEngine.UI
             private readonly List<Action> listeners = new List<Action>();
 
             public void AddListener(Action call) => listeners.Add(call);
+            public void RemoveListener(Action call) => listeners.Remove(call);
             public void Invoke()
             {
                 foreach (Action call in listeners.ToArray())
