@@ -25,7 +25,7 @@ public class CameraController : MonoBehaviour
     {
         if(played == false)
         {
-            StartCoroutine(buttFace());
+            StartCoroutine(PlaySoundAfterWait());
         }
     }
 
@@ -34,7 +34,7 @@ public class CameraController : MonoBehaviour
         transform.position = player.transform.position + offset;
     }
 
-    IEnumerator buttFace()
+    IEnumerator PlaySoundAfterWait()
     {
         // Set before the wait so that Update starts no second coroutine during the ten seconds.
         played = true;
