@@ -52,7 +52,7 @@ public class Player : MonoBehaviour
     /// <summary>
     /// Static, so it outlives scene reloads, which is why Awake resets it to the maximum.
     /// </summary>
-    public static int _currentHealth = 100;
+    public static int _currentHealth = _maxHealth;
 
     private float lastTimeUpdated;
 
@@ -97,7 +97,7 @@ public class Player : MonoBehaviour
             if (sneezeMeter == 3f)
             {
                 sneezingAnim = true;
-                StartCoroutine(_sneezingAnim());
+                StartCoroutine(PlaySneezeAnimation());
 
                 sneezeMeter = 0f;
                 StartCoroutine(sneezeWaitTime());
@@ -175,7 +175,7 @@ public class Player : MonoBehaviour
     /// Plays the sneeze clip and sound, then clears sneezingAnim after two seconds so FixedUpdate
     /// can return to idle.
     /// </summary>
-    IEnumerator _sneezingAnim()
+    IEnumerator PlaySneezeAnimation()
     {
         GetComponentInChildren<Animator>().Play("sneeze");
         playerAudioSource.clip = sneezeSound;
