@@ -44,11 +44,10 @@ public class Bully : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        float _tempDist = agent.remainingDistance;
         Debug.Log("Path Status" + agent.pathStatus);
         // The arrival test needs a finite distance, a complete path and exactly zero remaining
         // distance.
-        if (_tempDist != Mathf.Infinity && agent.pathStatus == NavMeshPathStatus.PathComplete && agent.remainingDistance == 0)
+        if (agent.remainingDistance != Mathf.Infinity && agent.pathStatus == NavMeshPathStatus.PathComplete && agent.remainingDistance == 0)
         {
             // One wait per arrival; the flag clears when the next target is chosen.
             if (!waitingAtTarget)
